@@ -78,7 +78,7 @@ public class Block
        
         // Variants map to colour groups in threes: 0-2 give 0, 3-5 give 1, up to 15-17 giving 5.
         // Any other value leaves BlockType at its default of 0.
-        if(BlockTypeT==0)
+        if(this.BlockTypeT==0)
         {
            BlockType = 0;
         }

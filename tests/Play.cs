@@ -88,10 +88,13 @@ public class Play : IDisposable
 		Assert.Equal(level, Main.CurentLivel);
 	}
 
-	/// <summary>Waits until the field stands still, then aims at a world point below the gun and fires.</summary>
-	public void Shoot(float x, float y)
+	/// <summary>
+	/// Waits until the field stands still and no block falls, then aims at a world point below the
+	/// gun and fires. Gives the points that the charge made.
+	/// </summary>
+	public int Shoot(float x, float y)
 	{
-		Until(() => !Main.gGame.GameMapMoveY && !Main.gGame.MapDownOnRect && Main.gGame.GameShot);
+		Until(() => !Main.gGame.GameMapMoveY && !Main.gGame.MapDownOnRect && Main.gGame.GameShot && !Falling());
 		Frames(1);
 		// The charge flies away from the pointer, seen from the gun, which leans x by 1.3.
 		float px = (x / (y - 4.75f)) * 2.25f / 1.3f;
@@ -99,6 +102,14 @@ public class Play : IDisposable
 		Frames(40);
 		Up(px, 7);
 		Until(() => Main.gGame.GameMissile != null && !Main.gGame.GameShot);
+		int before = Main.ScoreCount;
 		Until(() => Main.gGame.GameShot);
+		return Main.ScoreCount - before;
+	}
+
+	static bool Falling()
+	{
+		foreach (Block b in Main.gGame.MapBlock) if (b.BlockLive && b.BlockDown) return true;
+		return false;
 	}
 }
