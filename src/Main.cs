@@ -489,7 +489,8 @@ public class Main : MonoBehaviour {
 		}
 		else if(MenuStatus == "Loading") { if(!Source.audio.isPlaying) {				
 				MenuStatus= "MenuLobby";
-				MenuLobbyStatus = "MenuPlay";				
+				// The end of the lite edition comes back through here to the trophy room.
+				if(MenuLobbyStatus != "MenuTrophy") {MenuLobbyStatus = "MenuPlay";}				
 			} 	
 		}
 		
@@ -520,6 +521,8 @@ public class Main : MonoBehaviour {
 			Source.audio.Play();
 			// The profile is saved before the level is built.
 			mSaveLoadXml.ProfileTrySave();
+			// A level, new, restarted or next, starts from 0.
+			ScoreCount = 0;
 			
 			if(gGame == null) {
 				gGame = new Game(CurentLivel);
@@ -544,6 +547,8 @@ public class Main : MonoBehaviour {
 		
 		else if(MenuStatus == "NextLevel") {
 			
+			// The score goes to the slot of the level that was played, before the level moves on.
+			rgwByLevelScore[CurentLivel] = ScoreCount;
 			// This runs before the level bound below so that a puzzle finished on this level
 			// raises LobbyIconLevelPackCount in time for the comparison.
 			CheckPuzzle();
@@ -566,9 +571,8 @@ public class Main : MonoBehaviour {
 			
 			if(StatusMap[CurentLivel] == 0) {StatusMap[CurentLivel] = 1;}
 			
-			// StatusMap and rgwByLevelScore are indexed by CurentLivel, which can reach
-			// LobbyIconLevelPackCount (60 to 96). Both arrays must be longer than that.
-			rgwByLevelScore[CurentLivel] = ScoreCount;
+			// StatusMap is indexed by CurentLivel, which can reach LobbyIconLevelPackCount (60 to 96).
+			// It must be longer than that.
 			// The total is rebuilt from every per-level slot, so replaying a level overwrites its
 			// slot instead of adding to the total. For example, slots of 100 and 250 report 350.
 			TotalScoreCount=0;
