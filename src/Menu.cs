@@ -19,6 +19,9 @@ public class Menu
 	public float MenuSpeed;
 	public bool MenuOpen;
 	public Button[] MenuButton;
+	// Each button's flag as its last update here left it. A flag set since then, as the Escape key
+	// sets Back's, is kept through the update for the state that reads it.
+	public bool[] MenuButtonON;
 
 	public Menu(string MenuName, Material MenuMat, Vector2 MenuRect, Vector3 MenuPosOpen, Vector3 MenuPosClose, float MenuLayer, float MenuSpeed, bool MenuOpen)
 	{
@@ -34,6 +37,7 @@ public class Menu
 		MenuPosCurent = MenuOpen ? MenuPosOpen : MenuPosClose;
 		MenuPos = MenuPosCurent;
 		MenuButton = new Button[7];
+		MenuButtonON = new bool[7];
 
 		MenuGO = Main.CreateTile("Menu_" + MenuName, MenuRect.x, MenuRect.y, 0);
 		MenuGO.renderer.material = MenuMat;
@@ -66,8 +70,11 @@ public class Menu
 		{
 			if(MenuButton[i] != null)
 			{
+				bool Pressed = MenuButton[i].ButtonON && !MenuButtonON[i];
 				MenuButton[i].ButtonActive = true;
 				MenuButton[i].ButtonUpdate();
+				MenuButtonON[i] = MenuButton[i].ButtonON;
+				if(Pressed) MenuButton[i].ButtonON = true;
 			}
 		}
 	}
