@@ -571,8 +571,8 @@ public class Main : MonoBehaviour {
 			
 			if(StatusMap[CurentLivel] == 0) {StatusMap[CurentLivel] = 1;}
 			
-			// StatusMap is indexed by CurentLivel, which can reach LobbyIconLevelPackCount (60 to 96).
-			// It must be longer than that.
+			// StatusMap and rgwByLevelScore are indexed by CurentLivel, which can reach
+			// LobbyIconLevelPackCount (60 to 96). Both arrays must be longer than that.
 			// The total is rebuilt from every per-level slot, so replaying a level overwrites its
 			// slot instead of adding to the total. For example, slots of 100 and 250 report 350.
 			TotalScoreCount=0;

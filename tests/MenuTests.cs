@@ -15,7 +15,7 @@ public class MenuTests
 	}
 
 	/// <summary>Wins the level with the key, counts the score up and takes Next to the chests.</summary>
-	public static void WinToChests(Play play, string key)
+	internal static void WinToChests(Play play, string key)
 	{
 		play.Key(key);
 		play.Until(() => Main.MenuLobbyStatus == "MenuGameWin");

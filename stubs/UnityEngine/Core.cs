@@ -113,9 +113,7 @@ namespace UnityEngine
 		internal virtual Component Clone() { return (Component)MemberwiseClone(); }
 	}
 
-	public class Behaviour : Component { }
-
-	public class MonoBehaviour : Behaviour
+	public class MonoBehaviour : Component
 	{
 		public bool useGUILayout = true;
 	}

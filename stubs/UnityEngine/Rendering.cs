@@ -16,7 +16,7 @@ namespace UnityEngine
 	{
 		Mesh meshOwn;
 		/// <summary>Made on first use.</summary>
-		public Mesh mesh { get { if (meshOwn == null) meshOwn = new Mesh(); return meshOwn; } set { meshOwn = value; } }
+		public Mesh mesh { get { if (meshOwn == null) meshOwn = new Mesh(); return meshOwn; } }
 		internal override Component Clone()
 		{
 			MeshFilter copy = (MeshFilter)base.Clone();
@@ -80,7 +80,7 @@ namespace UnityEngine
 	public enum WrapMode { Default = 0, Loop = 2 }
 
 	/// <summary>An orthographic camera; the host sets its size and the screen's size in pixels.</summary>
-	public class Camera : Behaviour
+	public class Camera : Component
 	{
 		public float orthographicSize = 5;
 		public int pixelWidth = 640;
