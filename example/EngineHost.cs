@@ -163,8 +163,16 @@ public class EngineHost
 		Input.mousePosition = new Vector3(float.Parse(w[1], CultureInfo.InvariantCulture), float.Parse(w[2], CultureInfo.InvariantCulture), 0);
 	}
 
+	/// <summary>Calls one of the script's methods; as the engine does, an exception it throws is logged and the frame goes on.</summary>
 	void Call(string method)
 	{
-		typeof(Main).GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(Script, null);
+		try
+		{
+			typeof(Main).GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Invoke(Script, null);
+		}
+		catch (TargetInvocationException e)
+		{
+			Console.WriteLine(e.InnerException);
+		}
 	}
 }
