@@ -688,9 +688,7 @@ public class Game {
                 Main.BoilerSoundOn(false);
                 ScoreTextHide(false);
                 GameButtonUpdate();
-                // ButtonON is not cleared here. The Game branch clears it on its next frame after
-                // acting on it.
-                if (GameButton[1].ButtonON) { Main.GameStatus = "Game"; }
+                if (GameButton[1].ButtonON) { Main.GameStatus = "Game"; GameButton[1].ButtonON = false; }
                 mMenu0.MenuOpen = false;
                 mMenu1.MenuOpen = true;
                 GameSwButton[0].ButtonNum.TextText = Main.BarrelChemicalsCount.ToString();
@@ -1553,14 +1551,13 @@ public class Game {
         Main.MissileCurentType = GameMissileType0;
     }
     /// <summary>
-    /// Lists the colours 0..4 found in MissileTypeCollect and feeds a random one in as the new
-    /// third charge. The whole array is scanned, and unused slots hold 0, so colour 0 is listed
-    /// whenever fewer than 100 blocks were collected.
+    /// Lists the colours 0..4 found in the collected part of MissileTypeCollect and feeds a random
+    /// one in as the new third charge.
     /// </summary>
     public void SelectWeaponType() {
 
         int[] temp = new int[5]; bool f0 = false; bool f1 = false; bool f2 = false; bool f3 = false; bool f4 = false; int n = 0;
-        for (int i = 0; i < MissileTypeCollect.Length; i++) {
+        for (int i = 0; i < MissileTypeCollectCount; i++) {
             if (MissileTypeCollect[i] == 0 && f0 == false) { f0 = true; temp[n] = 0; n++; }
             if (MissileTypeCollect[i] == 1 && f1 == false) { f1 = true; temp[n] = 1; n++; }
             if (MissileTypeCollect[i] == 2 && f2 == false) { f2 = true; temp[n] = 2; n++; }
@@ -1730,7 +1727,7 @@ public class Game {
                 int y = BlockIndxY;
                 score = 0;
                 for (int x = 0; x < MapSizeX; x++) {
-                    if (MapBlock[x, y] != null) { MapBlock[x, y].BlockDown = true; ExplosionSet(new Vector3(MapBlock[x, y].BlockPos.x, MapBlock[BlockIndxX, BlockIndxY].BlockPos.y, MapBlock[BlockIndxX, BlockIndxY].BlockPos.z), 22); score += 10; }
+                    if (MapBlock[x, y] != null && MapBlock[x, y].BlockLive && !MapBlock[x, y].BlockDown) { MapBlock[x, y].BlockDown = true; ExplosionSet(new Vector3(MapBlock[x, y].BlockPos.x, MapBlock[BlockIndxX, BlockIndxY].BlockPos.y, MapBlock[BlockIndxX, BlockIndxY].BlockPos.z), 22); score += 10; }
                 }
                 Main.ScoreCount += score;
                 ScoreTextSet(score, "+", "Font", new Vector2(0.5f, 0.5f), MapBlock[BlockIndxX, BlockIndxY].BlockPos, -5f);

@@ -239,8 +239,8 @@ public class Lobby{
         // row. Each column steps 2.3 units left, plus the extra Delay gap; for example column 4
         // sits at -9.2 - 1 = -10.2 from the first one.
         LobbyIconLevelPack[y] = new IconLevel(x, Main.StatusMap[x], ""+x, Main.GameCenter+new Vector3(3.5f,-3.2f,0)  + new Vector3((i*-2.3f)+Delay,(j*2.3f),0), new Vector2(1f,1f),-5.5f);
-        // z counts the levels whose status is above zero. It becomes Main.CurentLivel, which later
-        // picks the level the grid scrolls to when the select screen opens.
+        // z counts the levels whose status is above zero. It becomes Main.CurentLivel, at most the
+        // last icon, which later picks the level the grid scrolls to when the select screen opens.
         if(Main.StatusMap[x] > 0)
         {
           z++;
@@ -268,7 +268,7 @@ public class Lobby{
 
     DelayPosCount = 10;
     IconLevelActive(false);
-    Main.CurentLivel = z;
+    Main.CurentLivel = Mathf.Min(z, LobbyIconLevelPackCount - 1);
 
     IconRewardsCount = 41;
     IconRewards = new Icon[IconRewardsCount];
@@ -950,7 +950,7 @@ public class Lobby{
         if(Main.RectContains(IconLevelVectorRect,Main.CursorPos1))
         {
           IconLevelShakeSet(0.1f);
-          if(Main.MouseClick == true)
+          if(Main.MouseClick == true && IconLevelStatus > 0)
           {
             Main.CurentLivel = IconLevelIndx;
             IconLevelON = true;

@@ -178,7 +178,7 @@ public class SaveLoadXml
 		if(Main.AndroidBuild)
 		{
 			WWW www = new WWW("jar:file://" + Application.dataPath + "!/assets" + SaveLoadXml.FileNamePrifile);
-			if (www != null)
+			if (File.Exists(Application.persistentDataPath + SaveLoadXml.FileNamePrifile))
 			{    
 				ProfileRead(); 
 			} 
@@ -360,6 +360,7 @@ public class SaveLoadXml
 		if(Main.AndroidBuild)
 		{
 			WWW www = new WWW("jar:file://" + Application.dataPath + "!/assets/Map" + FileIndx.ToString()  + ".xml");
+			while(!www.isDone) {}
 			MemoryStream ms = new MemoryStream(www.bytes);
 			XmlTextReader mReader = new XmlTextReader(ms);
 			mReader.XmlResolver = null;

@@ -81,8 +81,8 @@ public class Text
 			Direct = -1.0f; 
 		break;
 		}
-		// The glyphs are laid out from the reversed text. The parent is then turned 180° about Z,
-		// which restores the reading order on screen.
+		// The field keeps the text reversed. The glyphs are laid out from the text as given, the
+		// same order that TextCountUpdate and CountUpdate give them.
 		this.TextText = Main.ReverseString(TextText);
 		X = TextRect.x * SizeX;  
 		// Centers the row. For example, with 3 glyphs, rect.x 1 and "Font" (X = 1.5), the first

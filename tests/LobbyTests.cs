@@ -81,6 +81,10 @@ public class LobbyTests
 			play.Tap(3.5f, -0.9f);
 			Assert.Equal("MenuLobby", Main.MenuStatus);
 			Assert.Equal("MenuSelectLevel", Main.MenuLobbyStatus);
+			// The click on the locked level is not kept for when it opens.
+			Main.StatusMap[1] = 1;
+			play.Frames(2);
+			Assert.Equal("MenuSelectLevel", Main.MenuLobbyStatus);
 			play.Tap(3.5f, -3.2f, 1);
 			Assert.Equal("Game", Main.MenuStatus);
 			Assert.Equal(0, Main.CurentLivel);

@@ -77,6 +77,20 @@ public class PlayTests
 	}
 
 	[Fact]
+	public void NewChargesTakeOnlyColoursLeftOnTheField()
+	{
+		using (Play play = new Play())
+		{
+			play.StartLevel(2);
+			for (int shot = 0; shot < 5; shot++)
+			{
+				Assert.NotEqual(0, Main.gGame.GameMissileType2);
+				play.Shoot(0, -5);
+			}
+		}
+	}
+
+	[Fact]
 	public void SecondChargeIconSwapsTheCurrentAndNextCharge()
 	{
 		using (Play play = new Play())
@@ -139,7 +153,10 @@ public class SuperWeaponTests
 			Main.BarrelChemicalsCount = Main.BarrelDynamiteCount = Main.BowlingCount = Main.LightCount = Main.SandTimeCount = 1;
 			play.Tap(3.98f, 7.08f, 40);
 			Assert.Equal("1", Main.gGame.GameSwButton[1].ButtonNum.TextText);
-			play.Tap(3.98f, 7.08f, 40);
+			// The button closes the menu, even with a touch on the field in the next frame.
+			play.Tap(3.98f, 7.08f, 0);
+			play.Tap(0, 0, 40);
+			Assert.Equal("Game", Main.GameStatus);
 
 			Pick(play, 1);
 			Assert.Equal(7, Main.gGame.GameMissileType0);

@@ -65,6 +65,8 @@ namespace UnityEngine
 	{
 		public string url;
 		public WWW(string url) { this.url = url; }
+		/// <summary>The read is made at once, when bytes is asked for.</summary>
+		public bool isDone { get { return true; } }
 
 		public byte[] bytes
 		{
