@@ -53,7 +53,7 @@ public class ProfileTests
 			Assert.Equal(3, Main.LightCount);
 			Assert.Equal(0, Main.BowlingCount);
 			Assert.Equal(new[] { 5, 6, 0 }, Main.rgwByLevelScore[0..3]);
-			// With every level open, Play scrolls to the last icon.
+			// With every level open, Play opens the level select without a throw.
 			play.Frames(2);
 			play.Tap(0, 7);
 			Assert.Equal("MenuSelectLevel", Main.MenuLobbyStatus);
