@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Main : MonoBehaviour {
 	public static int wMessState = 0;
-	public static string szDebug;
+	public static string DebugText;
 	public static int MissileCurentType;
 	public static int TypeShackeBlock;
 	public static bool Fire;
@@ -11,7 +11,7 @@ public class Main : MonoBehaviour {
 	/// <summary>
 	/// Per-level scores, indexed by level and summed into TotalScoreCount.
 	/// </summary>
-	public static int[] rgwByLevelScore;		
+	public static int[] ByLevelScore;		
 	public string ScoreTxt;
 	#region PREFABS
 	public static Mat mMat;
@@ -270,7 +270,7 @@ public class Main : MonoBehaviour {
 		mSaveLoadXml = new SaveLoadXml();
 		mSaveLoadXml.XmlSettings();
 		// This must follow XmlSettings, which supplies StatusMapCount.
-		rgwByLevelScore = new int[mSaveLoadXml.StatusMapCount];
+		ByLevelScore = new int[mSaveLoadXml.StatusMapCount];
 		// On Android, a new profile is written when none exists so that ProfileTryRead below has a
 		// file to read.
 		if(AndroidBuild && !System.IO.File.Exists(Application.persistentDataPath + SaveLoadXml.FileNamePrifile) ){
@@ -548,7 +548,7 @@ public class Main : MonoBehaviour {
 		else if(MenuStatus == "NextLevel") {
 			
 			// The score goes to the slot of the level that was played, before the level moves on.
-			rgwByLevelScore[CurentLivel] = ScoreCount;
+			ByLevelScore[CurentLivel] = ScoreCount;
 			// This runs before the level bound below so that a puzzle finished on this level
 			// raises LobbyIconLevelPackCount in time for the comparison.
 			CheckPuzzle();
@@ -571,17 +571,17 @@ public class Main : MonoBehaviour {
 			
 			if(StatusMap[CurentLivel] == 0) {StatusMap[CurentLivel] = 1;}
 			
-			// StatusMap and rgwByLevelScore are indexed by CurentLivel, which can reach
+			// StatusMap and ByLevelScore are indexed by CurentLivel, which can reach
 			// LobbyIconLevelPackCount (60 to 96). Both arrays must be longer than that.
 			// The total is rebuilt from every per-level slot, so replaying a level overwrites its
 			// slot instead of adding to the total. For example, slots of 100 and 250 report 350.
 			TotalScoreCount=0;
 			for(int i=0; i<mSaveLoadXml.StatusMapCount; i++){
-				TotalScoreCount+=rgwByLevelScore[i];
+				TotalScoreCount+=ByLevelScore[i];
 			}  
 			if(GameCenterBinding.isGameCenterAvailable() && GameCenterBinding.isPlayerAuthenticated()){
 				GameCenterBinding.playerIdentifier();	
-				GameCenterBinding.reportScore(TotalScoreCount,szLeaderboardID);			
+				GameCenterBinding.reportScore(TotalScoreCount,LeaderboardID);			
 			}
 			
 			
@@ -599,7 +599,7 @@ public class Main : MonoBehaviour {
 	}
 		#endregion
 	
-	public static string szLeaderboardID = "TopSniperList";
+	public static string LeaderboardID = "TopSniperList";
 	
 	
 	#region INPUT
@@ -1013,7 +1013,7 @@ public class Main : MonoBehaviour {
 	#endregion
 	
 	void OnGUI() {
-		GUI.Label(new Rect(0,0,100,100),szDebug);
+		GUI.Label(new Rect(0,0,100,100),DebugText);
 	}
 	
 }

@@ -481,7 +481,7 @@ public class SaveLoadXml
 			}
 			else
 			{
-				Main.rgwByLevelScore[Count] = Convert.ToInt32(Str);
+				Main.ByLevelScore[Count] = Convert.ToInt32(Str);
 				Count ++;
 				Str = string.Empty;
 			}
@@ -493,7 +493,7 @@ public class SaveLoadXml
 		string Code = string.Empty;
 		for(int i = 0; i < Main.mSaveLoadXml.StatusMapCount; i++)
 		{
-			Code += Main.rgwByLevelScore[i].ToString() + ";";
+			Code += Main.ByLevelScore[i].ToString() + ";";
 		}
 		return Code;
 	}

@@ -129,7 +129,7 @@ public class MenuTests
 			Assert.Equal(2, Main.CurentLivel);
 			Assert.Equal(4, Main.StatusMap[1]);
 			Assert.Equal(1, Main.StatusMap[2]);
-			Assert.Equal(points, Main.rgwByLevelScore[1]);
+			Assert.Equal(points, Main.ByLevelScore[1]);
 			Assert.Contains("reportScore " + points + " TopSniperList", play.Log.ToString());
 			Assert.Contains("<StatusMap>141000", File.ReadAllText(play.Profile));
 		}

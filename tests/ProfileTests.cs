@@ -16,7 +16,7 @@ public class ProfileTests
 			Main.StatusRewards[5] = 1;
 			Main.BowlingCount = 4;
 			Main.SandTimeCount = 2;
-			Main.rgwByLevelScore[2] = 70;
+			Main.ByLevelScore[2] = 70;
 			play.Frames(2);
 			play.Tap(3, 7);
 			play.Drag(-1.5f, 0.3f, 3.9f);
@@ -30,7 +30,7 @@ public class ProfileTests
 			Assert.Equal(1, Main.StatusRewards[5]);
 			Assert.Equal(4, Main.BowlingCount);
 			Assert.Equal(2, Main.SandTimeCount);
-			Assert.Equal(70, Main.rgwByLevelScore[2]);
+			Assert.Equal(70, Main.ByLevelScore[2]);
 			Assert.Equal(volume, Main.SoundVolume, 2);
 
 			play.StartLevel(1);
@@ -38,7 +38,7 @@ public class ProfileTests
 			play.Start(RuntimePlatform.WindowsEditor, play.Data);
 			Assert.Equal(0, Main.StatusMap[3]);
 			Assert.Equal(0, Main.BowlingCount);
-			Assert.Equal(0, Main.rgwByLevelScore[2]);
+			Assert.Equal(0, Main.ByLevelScore[2]);
 		}
 	}
 
@@ -52,7 +52,7 @@ public class ProfileTests
 			Assert.Equal(2, Main.StatusMap[119]);
 			Assert.Equal(3, Main.LightCount);
 			Assert.Equal(0, Main.BowlingCount);
-			Assert.Equal(new[] { 5, 6, 0 }, Main.rgwByLevelScore[0..3]);
+			Assert.Equal(new[] { 5, 6, 0 }, Main.ByLevelScore[0..3]);
 			// With every level open, Play opens the level select without a throw.
 			play.Frames(2);
 			play.Tap(0, 7);
