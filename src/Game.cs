@@ -742,17 +742,17 @@ public class Game {
                 mMenu1.MenuOpen = false;
                 // GameOver is used as a run-once flag. It is cleared below after the first frame
                 // of the finish step.
-                if (GameOver) { ((AudioSource)Main.Source).audio.Stop(); Main.MusicOn = false; }
+                if (GameOver) { Main.Source.audio.Stop(); Main.MusicOn = false; }
 
                 if (mFlore.MenuPosCurent.y < 0) {
                     GameMapMoveProgressY = Main.Timer * 4;
                     MapDowned();
-                    if (((AudioSource)Main.Source5).audio.isPlaying == false) Main.SoundWeapon("rolling");
+                    if (Main.Source5.audio.isPlaying == false) Main.SoundWeapon("rolling");
                 }
                 else {
-                    if (GameOver) { ((AudioSource)Main.Source5).audio.Stop(); Main.SoundWeapon("FlorDown"); }
+                    if (GameOver) { Main.Source5.audio.Stop(); Main.SoundWeapon("FlorDown"); }
                     GameOver = false;
-                    if (((AudioSource)Main.Source5).audio.isPlaying == false) { Main.MenuLobbyStatus = "MenuGameOver"; Main.SoundWeapon("GameOver"); }
+                    if (Main.Source5.audio.isPlaying == false) { Main.MenuLobbyStatus = "MenuGameOver"; Main.SoundWeapon("GameOver"); }
                 }
                 break;
             // Win animation: the field slides down at 4 units/s until the floor passes y = -11.
@@ -769,15 +769,15 @@ public class Game {
                 ScoreTextHide(false);
                 mMenu0.MenuOpen = false;
                 mMenu1.MenuOpen = false;
-                if (GameWin) { ((AudioSource)Main.Source).audio.Stop(); Main.MusicOn = false; }
+                if (GameWin) { Main.Source.audio.Stop(); Main.MusicOn = false; }
 
                 if (mFlore.MenuPosCurent.y > -11) {
                     GameMapMoveProgressY = -Main.Timer * 4;
                     MapDowned();
-                    if (((AudioSource)Main.Source5).audio.isPlaying == false) Main.SoundWeapon("rolling");
+                    if (Main.Source5.audio.isPlaying == false) Main.SoundWeapon("rolling");
                 }
                 else {
-                    if (GameWin) { ((AudioSource)Main.Source5).audio.Stop(); Main.SoundWeapon("GameWinSalut"); }
+                    if (GameWin) { Main.Source5.audio.Stop(); Main.SoundWeapon("GameWinSalut"); }
                     GameWin = false;
                     //----------------EFECT----------------
                     if (CountEffect < 400 && !Main.MouseClick) {
@@ -816,7 +816,7 @@ public class Game {
                     else {
                         // sound makes the final jingle and the menu switch happen only once per
                         // Game instance.
-                        if (sound) { ((AudioSource)Main.Source5).audio.Stop(); sound = false; Main.SoundWeapon("GameWin"); Main.MenuLobbyStatus = "MenuGameWin"; }
+                        if (sound) { Main.Source5.audio.Stop(); sound = false; Main.SoundWeapon("GameWin"); Main.MenuLobbyStatus = "MenuGameWin"; }
                     }
                 }
                 break;
@@ -989,12 +989,12 @@ public class Game {
                 LevelNum.TextShow(true);
                 Main.mLobby.LobbyCurentMenu = 8;
                 if (Main.mLobby.ButtonRegame.ButtonON) {
-                    ((AudioSource)Main.Source5).audio.Stop();
+                    Main.Source5.audio.Stop();
                     Main.mLobby.ButtonRegame.ButtonON = false; Main.MenuStatus = "NewGame"; Main.MenuLobbyStatus = "MenuCloseAll"; LevelNum.TextShow(false);
                     GameDelete();
                 }
                 if (Main.mLobby.ButtonSelectLevel.ButtonON) {
-                    ((AudioSource)Main.Source5).audio.Stop();
+                    Main.Source5.audio.Stop();
                     Main.mLobby.ButtonSelectLevel.ButtonON = false; Main.GameStatus = "LevelMenu"; Main.MenuLobbyStatus = "MenuCloseAll"; LevelNum.TextShow(false);
                 }
                 break;
@@ -1258,7 +1258,7 @@ public class Game {
 
                 if (KeyCount <= 0 && dTimer >= 1) {
                     if (eReward != null) GameObject.Destroy(eReward);
-                    ((AudioSource)Main.Source5).audio.Stop();
+                    Main.Source5.audio.Stop();
                     Main.mLobby.KeyCoper.ButtonActive = false; Main.mLobby.KeySilver.ButtonActive = false; Main.mLobby.KeyGold.ButtonActive = false;
                     Main.mLobby.ChestCoper.ButtonON = false; Main.mLobby.ChestSilver.ButtonON = false; Main.mLobby.ChestGold.ButtonON = false;
                     Main.mLobby.IconCoper.IconActive = false;
@@ -1605,7 +1605,7 @@ public class Game {
         int BlockIndxX = (int)Mathf.Round(GameMissile.MissilePos.x - MapBlockPos.x - (BlockIndxY % 2) * 0.5f);
         if (BlockIndxX < MapSizeX && BlockIndxX >= 0 && BlockIndxY < MapSizeY && BlockIndxY >= 0 && MapBlock[BlockIndxX, BlockIndxY] != null && MapBlock[BlockIndxX, BlockIndxY].BlockLive && MapBlock[BlockIndxX, BlockIndxY].BlockDown == false) {
 
-            ((AudioSource)Main.Source5).audio.Stop();
+            Main.Source5.audio.Stop();
             TargetBlockDown = true;
 
             // Gold (type 5) is destroyed by any charge for a flat 1000 points. Only the bowling
@@ -1689,7 +1689,7 @@ public class Game {
                 // A miss on a colour breaks the chain. The charge stops unless it is a bowling
                 // charge.
                 BonusCount = 1;
-                if (MapBlock[BlockIndxX, BlockIndxY].BlockType != 5) {((AudioSource)Main.Source5).audio.Stop();Main.Sound("thronebreak2"); }
+                if (MapBlock[BlockIndxX, BlockIndxY].BlockType != 5) {Main.Source5.audio.Stop();Main.Sound("thronebreak2"); }
                 if (GameMissile.MissileType != 5) { GameMissile.MissileOn = false; }
                 if (GameMissile.MissileType != 5) { GameShot = true; }
                 GameMissile.MissileUpdate();
@@ -1741,7 +1741,7 @@ public class Game {
             GameShot = true;
             GameMissile.MissileUpdate();
             ExplosionSet(GameMissile.MissilePos, 21);
-            ((AudioSource)Main.Source5).audio.Stop();Main.Sound("thronebreak2");
+            Main.Source5.audio.Stop();Main.Sound("thronebreak2");
         }
         if (GameMissile.MissileOn) { TimeLife += Main.Timer; }
         else TimeLife = 0;
@@ -1753,7 +1753,7 @@ public class Game {
             TimeLife = 0;
             GameMissile.MissileUpdate();
             ExplosionSet(GameMissile.MissilePos, 21);
-            ((AudioSource)Main.Source5).audio.Stop();Main.Sound("thronebreak2");
+            Main.Source5.audio.Stop();Main.Sound("thronebreak2");
         }
     }
     /// <summary>
@@ -1796,7 +1796,7 @@ public class Game {
 
                 }
             }
-            if (sound2) { ((AudioSource)Main.Source5).audio.Stop();Main.SoundWeapon("eBlock"); sound2 = false; }
+            if (sound2) { Main.Source5.audio.Stop();Main.SoundWeapon("eBlock"); sound2 = false; }
         }
         ChemStartY -= Main.Timer * 5;
     }

@@ -125,7 +125,7 @@ public class Text
 		{
 			if(i < TextLength)
 			{
-				(TextChar[i].CharGO).name = "Char_" + TextChar[i].CharIndx + "-" + TextText.Substring(i, 1);
+				TextChar[i].CharGO.name = "Char_" + TextChar[i].CharIndx + "-" + TextText.Substring(i, 1);
 				Main.SetTileTex(TextChar[i].CharGO, StringToTextureUV(TextText.Substring(i, 1), TextStyle) );
 			}
 		} 
@@ -142,12 +142,12 @@ public class Text
 		
 		for(int i = 0; i < TextLength; i++)
 		{
-			(TextChar[i].CharGO).name = "Char_" + TextChar[i].CharIndx.ToString() + "-" + "#";
+			TextChar[i].CharGO.name = "Char_" + TextChar[i].CharIndx.ToString() + "-" + "#";
 			TextChar[i].CharType = "#";
 		}
 		for(int i = stcount - 1; i >= 0; i--)
 		{ 
-				(TextChar[i].CharGO).name = "Char_" + TextChar[i].CharIndx + "-" + TextText.Substring(i, 1);
+				TextChar[i].CharGO.name = "Char_" + TextChar[i].CharIndx + "-" + TextText.Substring(i, 1);
 				TextChar[i].CharType = TextText.Substring(i, 1);
 		} 
 		for(int i = 0; i < TextLength; i++) 
@@ -204,7 +204,7 @@ public class Text
 	{
 		for(int i = 0; i < TextLength; i++)
 		{
-			if((TextChar[i].CharGO) != null)
+			if(TextChar[i].CharGO != null)
 			{
 				TextChar[i].CharGO.active = active;
 			}
