@@ -440,7 +440,7 @@ public class Lobby{
     switch(Main.MenuLobbyStatus)
     {
       case "Loading":
-        LobbyCurentMenu = 0x0;
+        LobbyCurentMenu = 0;
         break;
       case "MenuPlay":
         MenuFrameActive(true);
@@ -449,7 +449,7 @@ public class Lobby{
         // The cogwheel angle and the background texture scroll both follow ProgressAnim, which
         // grows with frame time.
         LobbyCogwheelGO.transform.rotation = Quaternion.AngleAxis(ProgressAnim*10000,-Vector3.forward);
-        LobbyCurentMenu = 0x1;
+        LobbyCurentMenu = 1;
         BackGround.MenuGO.active = true;
         ProgressAnim += Main.Timer * 0.01f;
         BackGround.MenuGO.renderer.material.SetTextureOffset("_MainTex",new Vector2(ProgressAnim,0));
@@ -492,7 +492,7 @@ public class Lobby{
       case "MenuCredits":
         MenuFrameActive(false);
 
-        LobbyCurentMenu = 0x2;
+        LobbyCurentMenu = 2;
 
         // Any click leaves the credits screen, not only the back button.
         if(Main.MouseClick == true)
@@ -504,7 +504,7 @@ public class Lobby{
       case "MenuSelectLevel":
         MenuFrameActive(true);
 
-        LobbyCurentMenu = 0x3;
+        LobbyCurentMenu = 3;
         BackGround.MenuGO.active = true;
         ProgressAnim += Main.Timer * 0.01f;
         BackGround.MenuGO.renderer.material.SetTextureOffset("_MainTex",new Vector2(ProgressAnim,0));
@@ -548,7 +548,7 @@ public class Lobby{
           IconsLevelPackGO.transform.position = IconsLevelPackPosCurent;
         }
 
-        for(int i = 0x0;i < LobbyIconLevelPackCount;i++)
+        for(int i = 0;i < LobbyIconLevelPackCount;i++)
         {
           LobbyIconLevelPack[i].IconLevelActive = true;
           // Only levels with a status above zero are updated here, so only those can be clicked.
@@ -586,7 +586,7 @@ public class Lobby{
       case "MenuOptions":
         MenuFrameActive(true);
 
-        LobbyCurentMenu = 0x4;
+        LobbyCurentMenu = 4;
 
         if(ButtonBack.ButtonON == true)
         {
@@ -636,7 +636,7 @@ public class Lobby{
       case "MenuTrophy":
         MenuFrameActive(true);
 
-        LobbyCurentMenu = 0x5;
+        LobbyCurentMenu = 5;
 
         MenuTrophyActive(true);
 
@@ -706,7 +706,7 @@ public class Lobby{
   //Menu Level
   public void IconLevelActive(bool Active)
   {
-    for(int i = 0x0;i < LobbyIconLevelPackCount;i++)
+    for(int i = 0;i < LobbyIconLevelPackCount;i++)
     {
       LobbyIconLevelPack[i].IconLevelActive = Active;
       LobbyIconLevelPack[i].IconLevelUpdate();
@@ -883,11 +883,11 @@ public class Lobby{
 
       IconLevelTex = new Texture[5];
 
-      IconLevelTex[0x0] = (Texture) Resources.Load("IconLevel/IconLevel_0");
-      IconLevelTex[0x1] = (Texture) Resources.Load("IconLevel/IconLevel_1");
-      IconLevelTex[0x2] = (Texture) Resources.Load("IconLevel/IconLevel_2");
-      IconLevelTex[0x3] = (Texture) Resources.Load("IconLevel/IconLevel_3");
-      IconLevelTex[0x4] = (Texture) Resources.Load("IconLevel/IconLevel_4");
+      IconLevelTex[0] = (Texture) Resources.Load("IconLevel/IconLevel_0");
+      IconLevelTex[1] = (Texture) Resources.Load("IconLevel/IconLevel_1");
+      IconLevelTex[2] = (Texture) Resources.Load("IconLevel/IconLevel_2");
+      IconLevelTex[3] = (Texture) Resources.Load("IconLevel/IconLevel_3");
+      IconLevelTex[4] = (Texture) Resources.Load("IconLevel/IconLevel_4");
       IconLevelMaterial = new Material(Shader.Find("Custom/Transparent Cutout"));
 
       // IconLevelStatus must be between 0 and 4 here, or the texture lookup throws.

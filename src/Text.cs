@@ -235,7 +235,7 @@ public class Text
 		int id = 0; 
 		if (s == "0")
 		{
-			id = 00;
+			id = 0;
 		}
 		if (s == "1")
 		{ 
