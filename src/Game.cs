@@ -296,7 +296,6 @@ public class Game {
     public void SetGameScenePos(Vector3 Center) {
         GameRectPos = Center + new Vector3(0, -2.6f, 0);
         GameRect = new Vector2(5.2f, 4.7f);
-        GameVectorRect = new Vector3[4];
         GameVectorRect = Main.RectToVector3(GameRectPos, GameRect);
         // Corners 1 and 3 are pushed 2 units up and down from the base rectangle. MapUpdate uses
         // corner 1 as the trigger for an early map drop and corner 3 as the alarm line.
@@ -1472,8 +1471,8 @@ public class Game {
     /// Swaps the current and next charge. The third charge stays in place.
     /// </summary>
     public void ChangeWeapon() {
-        int t0 = GameMissileType0; int t1 = GameMissileType1;
-        GameMissileType0 = t1; GameMissileType1 = t0;
+        int t0 = GameMissileType0;
+        GameMissileType0 = GameMissileType1; GameMissileType1 = t0;
     }
     /// <summary>
     /// Bowling, chemical and dynamite charges are pushed to the front of the queue and the old
@@ -1566,8 +1565,7 @@ public class Game {
         }
         if (n > 1) {
 
-            int m = UnityEngine.Random.Range(0, n);
-            int e = temp[m];
+            int e = temp[UnityEngine.Random.Range(0, n)];
             // Tries up to five times to avoid three charges of the same colour in a row. The last
             // draw is kept even if it matches.
             if (GameMissileType0 == e && GameMissileType1 == e) { e = temp[UnityEngine.Random.Range(0, n)]; }

@@ -876,7 +876,6 @@ public class Lobby{
       this.IconLevelRect = IconLevelRect;
       this.IconLevelLayer = IconLevelLayer;
 
-      IconLevelVectorRect = new Vector3[4];
       IconLevelVectorRect = Main.RectToVector3(IconLevelPos,IconLevelRect);
 
       IconLevelGO = Main.CreateTile("IconLevel_" + IconLevelName,IconLevelRect.x,IconLevelRect.y,0);

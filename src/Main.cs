@@ -720,8 +720,7 @@ public class Main : MonoBehaviour {
 		GameObject GO = new GameObject(Name);
 		GO.AddComponent(typeof(MeshFilter));
 		GO.AddComponent(typeof(MeshRenderer));
-		Mesh meshTile = new Mesh();
-		meshTile = GO.GetComponent<MeshFilter>().mesh;
+		Mesh meshTile = GO.GetComponent<MeshFilter>().mesh;
 		
 		Vector3[] verticesTile = {
 			new Vector3(-w-s,-h-s,0),
@@ -768,8 +767,7 @@ public class Main : MonoBehaviour {
 		GameObject GO = new GameObject(Name);
 		GO.AddComponent(typeof(MeshFilter));
 		GO.AddComponent(typeof(MeshRenderer));
-		Mesh meshTile = new Mesh();
-		meshTile = GO.GetComponent<MeshFilter>().mesh;
+		Mesh meshTile = GO.GetComponent<MeshFilter>().mesh;
 		
 		Vector3[] verticesTile = {
 			new Vector3(-w-s,-h-s,0),
