@@ -1855,18 +1855,18 @@ public class Game {
     public void GameBlockRoundCheck(Block bBlock) {
         if (bBlock == null) return;
         if (bBlock.BlockLive == false) return;
-        int x = bBlock.BlockIndxY;
-        int y = bBlock.BlockIndxX;
+        int x = bBlock.BlockIndxX;
+        int y = bBlock.BlockIndxY;
         int fx0, fx1, fx2, fx3, fx4, fx5;
-        if (x % 2 > 0) {
-            fx0 = y - 1; fx1 = y; fx2 = y + 1; fx3 = y + 1; fx4 = y + 1; fx5 = y;
+        if (y % 2 > 0) {
+            fx0 = x - 1; fx1 = x; fx2 = x + 1; fx3 = x + 1; fx4 = x + 1; fx5 = x;
         }
         else {
-            fx0 = y - 1; fx1 = y - 1; fx2 = y; fx3 = y + 1; fx4 = y; fx5 = y - 1;
+            fx0 = x - 1; fx1 = x - 1; fx2 = x; fx3 = x + 1; fx4 = x; fx5 = x - 1;
         }
         // Neighbours 1 and 2 are in the next row, 0 and 3 in the same row, 4 and 5 in the previous
         // row. Cells outside the grid or empty stay unlinked.
-        int fy0 = x, fy1 = x + 1, fy2 = x + 1, fy3 = x, fy4 = x - 1, fy5 = x - 1;
+        int fy0 = y, fy1 = y + 1, fy2 = y + 1, fy3 = y, fy4 = y - 1, fy5 = y - 1;
         if (fx0 < MapSizeX && fx0 >= 0 && fy0 < MapSizeY && fy0 >= 0 && MapBlock[fx0, fy0] != null) {
             bBlock.BlockRound[0] = MapBlock[fx0, fy0];
         }

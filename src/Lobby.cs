@@ -216,7 +216,7 @@ public class Lobby{
     // get no icon.
     LevelMaxX = LobbyIconLevelPackCount / LevelMaxY;
 
-    int x = 0;int y = 0;int z = 0;int k = 0;float Delay = 0;
+    int Level = 0;int OpenLevels = 0;int PageColumn = 0;float Delay = 0;
     DelayPosCount = 10;
     // The array is sized here, and the count is reset to 0 so the snap loop sees no entries until
     // the values below are filled in.
@@ -227,9 +227,9 @@ public class Lobby{
     {
       // Every fourth column adds one extra unit of leftward gap, so the 40 columns form pages of 4
       // columns each. This is what the DelayPos snap points rely on.
-      if(k >= 4)
+      if(PageColumn >= 4)
       {
-        k = 0;
+        PageColumn = 0;
         Delay += -1;
       }
 
@@ -238,19 +238,19 @@ public class Lobby{
         // Icons are laid out column by column, bottom row first, so level index = column * 3 +
         // row. Each column steps 2.3 units left, plus the extra Delay gap; for example column 4
         // sits at -9.2 - 1 = -10.2 from the first one.
-        LobbyIconLevelPack[y] = new IconLevel(x, Main.StatusMap[x], ""+x, Main.GameCenter+new Vector3(3.5f,-3.2f,0)  + new Vector3((i*-2.3f)+Delay,(j*2.3f),0), new Vector2(1f,1f),-5.5f);
-        // z counts the levels whose status is above zero. It becomes Main.CurentLivel, at most the
-        // last icon, which later picks the level the grid scrolls to when the select screen opens.
-        if(Main.StatusMap[x] > 0)
+        LobbyIconLevelPack[Level] = new IconLevel(Level, Main.StatusMap[Level], ""+Level, Main.GameCenter+new Vector3(3.5f,-3.2f,0)  + new Vector3((i*-2.3f)+Delay,(j*2.3f),0), new Vector2(1f,1f),-5.5f);
+        // OpenLevels counts the levels whose status is above zero. It becomes Main.CurentLivel, at
+        // most the last icon, which later picks the level the grid scrolls to when the select
+        // screen opens.
+        if(Main.StatusMap[Level] > 0)
         {
-          z++;
+          OpenLevels++;
         }
-        LobbyIconLevelPack[y].IconLevelActive = false;
-        LobbyIconLevelPack[y].IconLevelGO.transform.parent = IconsLevelPackGO.transform;
-        x++;
-        y++;
+        LobbyIconLevelPack[Level].IconLevelActive = false;
+        LobbyIconLevelPack[Level].IconLevelGO.transform.parent = IconsLevelPackGO.transform;
+        Level++;
       }
-      k++;
+      PageColumn++;
     }
 
     // The snap points are roughly 10.1 to 10.3 apart, matching one page of 4 columns (4 * 2.3 + 1
@@ -268,7 +268,7 @@ public class Lobby{
 
     DelayPosCount = 10;
     IconLevelActive(false);
-    Main.CurentLivel = Mathf.Min(z, LobbyIconLevelPackCount - 1);
+    Main.CurentLivel = Mathf.Min(OpenLevels, LobbyIconLevelPackCount - 1);
 
     IconRewardsCount = 41;
     IconRewards = new Icon[IconRewardsCount];
