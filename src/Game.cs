@@ -999,7 +999,7 @@ public class Game {
                 break;
             case "MenuGameWin":
                 Main.mLobby.MenuFrameActive(true);
-                bool f = false;
+                bool CountedUp = false;
                 GameScoreCount.TextShow(false);
                 LevelNum.TextText = Main.ReverseString((Main.CurentLivel + 1).ToString());
                 LevelNum.TextGO.transform.position = LevelNum.TextPos + new Vector3(0f, 0f, -5);
@@ -1008,8 +1008,7 @@ public class Game {
                 Main.mLobby.LobbyCurentMenu = 9;
                 // The shown score counts up by 1% of the final score per frame. This reaches the
                 // final score in about 100 frames.
-                float f0 = Main.ScoreCount / 100;
-                if (Main.ScoreCount >= ForKeyCount) ForKeyCount += f0;
+                if (Main.ScoreCount >= ForKeyCount) ForKeyCount += Main.ScoreCount / 100;
                 MenuWinScore.CountUpdate((int)ForKeyCount);
                 MenuWinScore.TextShow(true);
 
@@ -1019,10 +1018,10 @@ public class Game {
                 if (ForKeyCount > MapScore1 && !Main.mLobby.KeySilver.ButtonGO.active) { Main.Sound("2"); Main.mLobby.KeySilver.ButtonGO.active = true; KeyCount++; }
                 if (ForKeyCount > MapScore0 && !Main.mLobby.KeyCoper.ButtonGO.active) { Main.Sound("2"); Main.mLobby.KeyCoper.ButtonGO.active = true; KeyCount++; }
                 // The Regame and Next buttons only respond once the count-up has finished.
-                if (Main.ScoreCount <= ForKeyCount) f = true;
+                if (Main.ScoreCount <= ForKeyCount) CountedUp = true;
                 // A click jumps to the final score, but only once the count-up has passed 1000.
                 if (Main.MouseClick && ForKeyCount > 1000.0f) ForKeyCount = Main.ScoreCount;
-                if (f) {
+                if (CountedUp) {
                     if (Main.mLobby.ButtonRegame.ButtonON) {
                         Main.mLobby.ButtonRegame.ButtonON = false;
                         Main.MenuStatus = "NewGame";
@@ -1095,65 +1094,64 @@ public class Game {
                 // Contents are rolled once per screen: 0 Light, 1 SandTime, 2 Bowling, 3
                 // BarrelChemicals, 4 BarrelDynamite, 5 a collectible reward.
                 if (!ChestDrop) {
-                    bool f1 = true;
-                    bool f2 = false;
-                    int f3 = 0; int f4 = 0; int f5 = 0; int f6 = 0;
-                    f3 = UnityEngine.Random.Range(0, 100);
-                    f4 = UnityEngine.Random.Range(0, 100);
+                    bool Drawing = true;
+                    bool GaveUp = false;
+                    int PlaceRoll = UnityEngine.Random.Range(0, 100);
+                    int Roll = UnityEngine.Random.Range(0, 100); int Draws = 0; int Drop = 0;
                     // A 50% chance to place a collectible, but only if this level has not given
                     // one yet.
-                    if (f3 < 50 && !f2 && Main.RewardMap[Main.CurentLivel] < 1) {
+                    if (PlaceRoll < 50 && !GaveUp && Main.RewardMap[Main.CurentLivel] < 1) {
                         // Draws reward indices until it finds one not yet owned. After 101 draws,
                         // or when all three puzzles are complete, it gives up and falls back to a
                         // power-up in 0..3.
-                        while (f1) {
+                        while (Drawing) {
                             if (Main.CurentLivel <= 11) {
                                 if (!Main.LiteVersion) {
-                                    // With f4 between 21 and 30, none of these ranges applies, and
+                                    // With Roll between 21 and 30, none of these ranges applies, and
                                     // rewardType keeps its previous value.
-                                    if (f4 <= 20) rewardType = UnityEngine.Random.Range(24, 41);
-                                    if (f4 > 30) rewardType = UnityEngine.Random.Range(12, 24);
-                                    if (f4 > 40) rewardType = UnityEngine.Random.Range(0, 12);
+                                    if (Roll <= 20) rewardType = UnityEngine.Random.Range(24, 41);
+                                    if (Roll > 30) rewardType = UnityEngine.Random.Range(12, 24);
+                                    if (Roll > 40) rewardType = UnityEngine.Random.Range(0, 12);
                                 }
                                 else {
                                     rewardType = UnityEngine.Random.Range(0, 12);
                                 }
                             }
                             if (Main.CurentLivel > 11 && Main.CurentLivel < 24) {
-                                if (f4 <= 20) rewardType = UnityEngine.Random.Range(24, 41);
-                                if (f4 > 30) rewardType = UnityEngine.Random.Range(0, 12);
-                                if (f4 > 40) rewardType = UnityEngine.Random.Range(12, 24);
+                                if (Roll <= 20) rewardType = UnityEngine.Random.Range(24, 41);
+                                if (Roll > 30) rewardType = UnityEngine.Random.Range(0, 12);
+                                if (Roll > 40) rewardType = UnityEngine.Random.Range(12, 24);
                             }
                             // Level 24 itself matches no band, so rewardType keeps its previous
                             // value.
                             if (Main.CurentLivel > 24) {
-                                if (f4 <= 20) rewardType = UnityEngine.Random.Range(0, 12);
-                                if (f4 > 30) rewardType = UnityEngine.Random.Range(12, 24);
-                                if (f4 > 40) rewardType = UnityEngine.Random.Range(24, 41);
+                                if (Roll <= 20) rewardType = UnityEngine.Random.Range(0, 12);
+                                if (Roll > 30) rewardType = UnityEngine.Random.Range(12, 24);
+                                if (Roll > 40) rewardType = UnityEngine.Random.Range(24, 41);
                             }
-                            if (Main.StatusRewards[rewardType] < 1) { f1 = false; f6 = 5; }
-                            if (f5 > 100) { f1 = false; f2 = true; f6 = UnityEngine.Random.Range(0, 4); }
-                            if (Main.PazzleComlite1 && Main.PazzleComlite2 && Main.PazzleComlite3) { f1 = false; f2 = true; Debug.Log(f5); f6 = UnityEngine.Random.Range(0, 4); }
-                            f5++;
+                            if (Main.StatusRewards[rewardType] < 1) { Drawing = false; Drop = 5; }
+                            if (Draws > 100) { Drawing = false; GaveUp = true; Drop = UnityEngine.Random.Range(0, 4); }
+                            if (Main.PazzleComlite1 && Main.PazzleComlite2 && Main.PazzleComlite3) { Drawing = false; GaveUp = true; Debug.Log(Draws); Drop = UnityEngine.Random.Range(0, 4); }
+                            Draws++;
                        }
-                        f4 = UnityEngine.Random.Range(0, 100);
+                        Roll = UnityEngine.Random.Range(0, 100);
                         // Puts the collectible into one random chest. The later checks overwrite
                         // the earlier ones, which gives bands of 0..33 copper, 34..66 silver and
                         // 67..99 gold.
-                        if (f4 <= 33) {
-                            ChestCoperDrop = f6;
+                        if (Roll <= 33) {
+                            ChestCoperDrop = Drop;
                             ChestSilverDrop = UnityEngine.Random.Range(0, 5);
                             ChestGoldDrop = UnityEngine.Random.Range(0, 5);
                         }
-                        if (f4 > 33) {
+                        if (Roll > 33) {
                             ChestCoperDrop = UnityEngine.Random.Range(0, 5);
-                            ChestSilverDrop = f6;
+                            ChestSilverDrop = Drop;
                             ChestGoldDrop = UnityEngine.Random.Range(0, 5);
                         }
-                        if (f4 > 66) {
+                        if (Roll > 66) {
                             ChestCoperDrop = UnityEngine.Random.Range(0, 5);
                             ChestSilverDrop = UnityEngine.Random.Range(0, 5);
-                            ChestGoldDrop = f6;
+                            ChestGoldDrop = Drop;
                         }
                         ChestDrop = true;
                    } else {
@@ -1346,7 +1344,7 @@ public class Game {
     /// collector, and finds the lowest live fixed block to test the drop and loss lines.
     /// </summary>
     public void MapUpdate() {
-        bool btemp = false;
+        bool Retired = false;
         Vector3 BlockPos = new Vector3(0, 0, 0);
         MissileTypeCollectCount = 0;
         for (int i = 0; i < MissileTypeCollect.Length; i++) {
@@ -1367,7 +1365,7 @@ public class Game {
                         MapBlock[x, y].BlockDowned();
 
                         ScoreTextSet(1, "+", "Font", new Vector2(0.1f, 0.1f), MapBlock[x, y].BlockPos, -5f);
-                        btemp = true;
+                        Retired = true;
                     }
                     // Cells are scanned by row and then column, so this ends as the last live
                     // fixed block in scan order.
@@ -1381,7 +1379,7 @@ public class Game {
             }
         }
 
-        if (btemp) Main.Sound("1");
+        if (Retired) Main.Sound("1");
         // If that block is at or below corner 1, the next drop is forced at once.
         if (BlockPos.y <= GameVectorRect[1].y) MapDownOnRect = true;
         if (BlockPos.y >= GameVectorRect[3].y) MapDownAlarm = true;
@@ -1437,13 +1435,13 @@ public class Game {
     /// row-0 block is alive.
     /// </summary>
     public void GameBlockCheckFree() {
-        bool f = true;
+        bool NoneLive = true;
         for (int x = 0; x < MapSizeX; x++) {
             int y = 0;
             GameWaveCheckFree(MapBlock[x, y]);
-            if (MapBlock[x, y].BlockLive) { f = false; }
+            if (MapBlock[x, y].BlockLive) { NoneLive = false; }
         }
-        if (f) GameWin = true;
+        if (NoneLive) GameWin = true;
     }
     public void GameButtonUpdate() {
         for (int i = 0; i < GameButtonCount; i++) {
@@ -1555,32 +1553,32 @@ public class Game {
     /// </summary>
     public void SelectWeaponType() {
 
-        int[] temp = new int[5]; bool f0 = false; bool f1 = false; bool f2 = false; bool f3 = false; bool f4 = false; int n = 0;
+        int[] Colours = new int[GameMissileTypeSize]; bool Listed0 = false; bool Listed1 = false; bool Listed2 = false; bool Listed3 = false; bool Listed4 = false; int ColourCount = 0;
         for (int i = 0; i < MissileTypeCollectCount; i++) {
-            if (MissileTypeCollect[i] == 0 && f0 == false) { f0 = true; temp[n] = 0; n++; }
-            if (MissileTypeCollect[i] == 1 && f1 == false) { f1 = true; temp[n] = 1; n++; }
-            if (MissileTypeCollect[i] == 2 && f2 == false) { f2 = true; temp[n] = 2; n++; }
-            if (MissileTypeCollect[i] == 3 && f3 == false) { f3 = true; temp[n] = 3; n++; }
-            if (MissileTypeCollect[i] == 4 && f4 == false) { f4 = true; temp[n] = 4; n++; }
+            if (MissileTypeCollect[i] == 0 && Listed0 == false) { Listed0 = true; Colours[ColourCount] = 0; ColourCount++; }
+            if (MissileTypeCollect[i] == 1 && Listed1 == false) { Listed1 = true; Colours[ColourCount] = 1; ColourCount++; }
+            if (MissileTypeCollect[i] == 2 && Listed2 == false) { Listed2 = true; Colours[ColourCount] = 2; ColourCount++; }
+            if (MissileTypeCollect[i] == 3 && Listed3 == false) { Listed3 = true; Colours[ColourCount] = 3; ColourCount++; }
+            if (MissileTypeCollect[i] == 4 && Listed4 == false) { Listed4 = true; Colours[ColourCount] = 4; ColourCount++; }
         }
-        if (n > 1) {
+        if (ColourCount > 1) {
 
-            int e = temp[UnityEngine.Random.Range(0, n)];
+            int NewType = Colours[UnityEngine.Random.Range(0, ColourCount)];
             // Tries up to five times to avoid three charges of the same colour in a row. The last
             // draw is kept even if it matches.
-            if (GameMissileType0 == e && GameMissileType1 == e) { e = temp[UnityEngine.Random.Range(0, n)]; }
-            if (GameMissileType0 == e && GameMissileType1 == e) { e = temp[UnityEngine.Random.Range(0, n)]; }
-            if (GameMissileType0 == e && GameMissileType1 == e) { e = temp[UnityEngine.Random.Range(0, n)]; }
-            if (GameMissileType0 == e && GameMissileType1 == e) { e = temp[UnityEngine.Random.Range(0, n)]; }
-            if (GameMissileType0 == e && GameMissileType1 == e) { e = temp[UnityEngine.Random.Range(0, n)]; }
+            if (GameMissileType0 == NewType && GameMissileType1 == NewType) { NewType = Colours[UnityEngine.Random.Range(0, ColourCount)]; }
+            if (GameMissileType0 == NewType && GameMissileType1 == NewType) { NewType = Colours[UnityEngine.Random.Range(0, ColourCount)]; }
+            if (GameMissileType0 == NewType && GameMissileType1 == NewType) { NewType = Colours[UnityEngine.Random.Range(0, ColourCount)]; }
+            if (GameMissileType0 == NewType && GameMissileType1 == NewType) { NewType = Colours[UnityEngine.Random.Range(0, ColourCount)]; }
+            if (GameMissileType0 == NewType && GameMissileType1 == NewType) { NewType = Colours[UnityEngine.Random.Range(0, ColourCount)]; }
             GameMissileType0 = GameMissileType1;
             GameMissileType1 = GameMissileType2;
-            GameMissileType2 = e;
+            GameMissileType2 = NewType;
         }
         else {
-            // With one colour or none listed, the whole queue is set to temp[0], which is 0 when
+            // With one colour or none listed, the whole queue is set to Colours[0], which is 0 when
             // the list is empty.
-            GameMissileType0 = GameMissileType1 = GameMissileType2 = temp[0];
+            GameMissileType0 = GameMissileType1 = GameMissileType2 = Colours[0];
         }
     }
     public void GameMissileUpdate() {
@@ -1781,7 +1779,7 @@ public class Game {
     /// </summary>
     public void ChemExplosion() {
         if (ChemStartY < GameVectorRect[0].y) return;
-        bool sound2 = false;
+        bool Cleared = false;
         int BlockIndxY = (int)Mathf.Round(ChemStartY - MapBlockPos.y + MapSizeY - GameMapY);
         if (BlockIndxY < MapSizeY && BlockIndxY >= 0) {
             for (int x = 0; x < MapSizeX; x++) {
@@ -1790,11 +1788,11 @@ public class Game {
                     ExplosionSet(MapBlock[x, BlockIndxY].BlockPos, 22);
                     Main.ScoreCount += 10;
                     ScoreTextSet(10, "+", "Font", new Vector2(0.2f, 0.2f), MapBlock[x, BlockIndxY].BlockPos, -5f);
-                    sound2 = true;
+                    Cleared = true;
 
                 }
             }
-            if (sound2) { Main.Source5.audio.Stop();Main.SoundWeapon("eBlock"); sound2 = false; }
+            if (Cleared) { Main.Source5.audio.Stop();Main.SoundWeapon("eBlock"); Cleared = false; }
         }
         ChemStartY -= Main.Timer * 5;
     }
