@@ -1636,7 +1636,7 @@ public class Game {
                 if (CountGroupBlock >= 4) { score = 30 * (CountGroupBlock); }
                 if (CountGroupBlock >= 6) { score = 40 * (CountGroupBlock); }
                 if (CountGroupBlock >= 8) { score = 50 * (CountGroupBlock); }
-                Vector2 Rect = new Vector2(0.2f, 0.2f);
+                Vector2 PopupRect = new Vector2(0.2f, 0.2f);
                 // BonusD1 only chooses the label, sound and star. The points themselves are
                 // multiplied by the raw BonusCount below. Example: BonusCount 5 gives label "3x",
                 // but 150 becomes 750.
@@ -1652,17 +1652,17 @@ public class Game {
                     if (BonusCount > 8) {
                         BonusD1 = 5;
                     }
-                    ScoreTextSet(score, BonusD1 + "x", "Font", Rect, MapBlock[BlockIndxX, BlockIndxY].BlockPos, -5f);
+                    ScoreTextSet(score, BonusD1 + "x", "Font", PopupRect, MapBlock[BlockIndxX, BlockIndxY].BlockPos, -5f);
                 }
                 else {
-                    ScoreTextSet(score, "+", "Font", Rect, MapBlock[BlockIndxX, BlockIndxY].BlockPos, -5f);
+                    ScoreTextSet(score, "+", "Font", PopupRect, MapBlock[BlockIndxX, BlockIndxY].BlockPos, -5f);
                 }
                 if (BonusD1 == 3) {
                     Main.Sound("bonus0");
                     EffectStar1 = (GameObject)GameObject.Instantiate(Resources.Load("Effects/eStarsSilver1"));
                     EffectStar1.renderer.material = Main.mMat.MatEffect[8];
                     EffectStar1.transform.position = MapBlock[BlockIndxX, BlockIndxY].BlockPos + new Vector3(0, 0, -5);
-                    Rect = new Vector2(0.3f, 0.3f);
+                    PopupRect = new Vector2(0.3f, 0.3f);
                 }
                 if (BonusD1 == 4 || BonusD1 == 5) {
                     Main.Sound("bonus1");
@@ -1670,7 +1670,7 @@ public class Game {
                     EffectStar1.renderer.material = Main.mMat.MatEffect[9];
                     EffectStar1.transform.position = MapBlock[BlockIndxX, BlockIndxY].BlockPos + new Vector3(0, 0, -5);
                     Debug.Log(BonusCount);
-                    Rect = new Vector2(0.5f, 0.5f);
+                    PopupRect = new Vector2(0.5f, 0.5f);
                 }
                 score *= BonusCount;
                 Main.ScoreCount += score;

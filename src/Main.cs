@@ -670,15 +670,14 @@ public class Main : MonoBehaviour {
 		
 		#region для кнопкок
 		MouseClick = false;		
-		Vector2 myPos = CursorPos0;
 
 		if(Input.GetKeyDown("mouse 0")) {
-			MouseDown = myPos;	
+			MouseDown = CursorPos0;	
 			MouseOn = true;	
 		}
 		
 		if(Input.GetKeyUp("mouse 0")) {
-			MouseUP = myPos;	
+			MouseUP = CursorPos0;	
 			MouseOn = false;	
 			// A press and release closer than 0.2 world units counts as a click. MouseClick is
 			// cleared at the top of this block, so it stays true for one frame only.

@@ -229,7 +229,7 @@ public class Text
 	// Set Texture UV   ----------------------------------------------------
 	public static Rect StringToTextureUV(string s, string Style)
 	{
-		Rect temp = new Rect(0.0f, 0.0f,0.0f,0.0f);
+		Rect UV = new Rect(0.0f, 0.0f,0.0f,0.0f);
 		// Если Цифра UV координаты
 		// В ставленных текстурах последовательно бегает число или символ
 		int id = 0; 
@@ -289,18 +289,18 @@ public class Text
 		{
 		case "Font":
 			// Основной Шрифт
-			temp = Main.mMat.GameFont.FontUV[id];
+			UV = Main.mMat.GameFont.FontUV[id];
 			break;
 		case "Font1":
 			// Основной Шрифт
-			temp = Main.mMat.MenuFont.FontUV[id];
+			UV = Main.mMat.MenuFont.FontUV[id];
 			break;
 		case "Font2":
 			// Основной Шрифт
-			temp = Main.mMat.MenuFont.FontUV[id];
+			UV = Main.mMat.MenuFont.FontUV[id];
 			break;
 		}
-		return temp;
+		return UV;
 	} 
 	
 	// Вложенный Класс. Под каждый символ.
