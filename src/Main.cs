@@ -1,7 +1,7 @@
 using UnityEngine;
 
 public class Main : MonoBehaviour {
-	public static int wMessState = 0;
+	public static int MessState = 0;
 	public static string DebugText;
 	public static int MissileCurentType;
 	public static int TypeShackeBlock;
