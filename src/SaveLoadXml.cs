@@ -177,7 +177,6 @@ public class SaveLoadXml
 		}
 		if(Main.AndroidBuild)
 		{
-			WWW www = new WWW("jar:file://" + Application.dataPath + "!/assets" + SaveLoadXml.FileNamePrifile);
 			if (File.Exists(Application.persistentDataPath + SaveLoadXml.FileNamePrifile))
 			{    
 				ProfileRead(); 
